@@ -109,7 +109,7 @@ namespace ArtificerSG
                    // into skinController.skins, so this entry still points at the old, shorter
                    // array until it is replaced here.
                    SkinDefs[BodyCatalog.FindBodyIndex(body)] = skinController.skins;
-                   Utils.Reflection.SetFieldValue(typeof(BodyCatalog), "skins", SkinDefs);
+                   R2API.Utils.Reflection.SetFieldValue(typeof(BodyCatalog), "skins", SkinDefs);
         }
     }
 }
