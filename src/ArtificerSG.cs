@@ -24,7 +24,7 @@ namespace ArtificerSG
                 var assetBundle = AssetBundle.LoadFromStream(str);
                 // The "@ArtificerSG" prefix registered here is the one the Resources.Load paths
                 // below use.
-                R2API.ResourcesAPI.AddProvider(new AssetBundleResourcesProvider((("@ArtificerSG")), assetBundle));
+                R2API.ResourcesAPI.AddProvider(new AssetBundleResourcesProvider("@ArtificerSG", assetBundle));
             }
 
 
