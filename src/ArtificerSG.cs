@@ -103,13 +103,12 @@ namespace ArtificerSG
                    Array.Resize(ref skinController.skins, skinController.skins.Length + 1);
                    skinController.skins[skinController.skins.Length - 1] = LoadoutAPI.CreateNewSkinDef(skinDefInfo);
 
-                   SkinDef[][] SkinDefs;
-                   SkinDefs = R2API.Utils.Reflection.GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
+                   var skinDefs = R2API.Utils.Reflection.GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
                    // BodyCatalog keeps its own per-body skin arrays. Array.Resize put a new array
                    // into skinController.skins, so this entry still points at the old, shorter
                    // array until it is replaced here.
-                   SkinDefs[BodyCatalog.FindBodyIndex(body)] = skinController.skins;
-                   R2API.Utils.Reflection.SetFieldValue(typeof(BodyCatalog), "skins", SkinDefs);
+                   skinDefs[BodyCatalog.FindBodyIndex(body)] = skinController.skins;
+                   R2API.Utils.Reflection.SetFieldValue(typeof(BodyCatalog), "skins", skinDefs);
         }
     }
 }
