@@ -47,8 +47,6 @@ namespace ArtificerSG
 
             var skinController = body.GetComponentInChildren<ModelSkinController>();
 
-            var skinRoot = skinController.gameObject;
-            
                    // The default skin is the base, so only the two renderers listed here differ
                    // from it.
                    var skinDefInfo = new LoadoutAPI.SkinDefInfo
@@ -56,7 +54,7 @@ namespace ArtificerSG
                        Icon = LoadoutAPI.CreateSkinIcon(Color.white, Color.magenta, new Color(0.219f, 0.219f, 0.219f), new Color(0.701f, 0f, 0.482f)),
                        Name = "MAGESKIRT_SKIN",
                        NameToken = "Academic",
-                       RootObject = skinRoot,
+                       RootObject = skinController.gameObject,
                        BaseSkins = new SkinDef[]
                        {
                             skinController.skins[0]
