@@ -19,9 +19,9 @@ namespace ArtificerSG
     {
         private void Awake()
         {
-            using (var str = Assembly.GetExecutingAssembly().GetManifestResourceStream("ArtificerSG.artificersg"))
+            using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("ArtificerSG.artificersg"))
             {
-                var assetBundle = AssetBundle.LoadFromStream(str);
+                var assetBundle = AssetBundle.LoadFromStream(stream);
                 // The "@ArtificerSG" prefix registered here is the one the Resources.Load paths
                 // below use.
                 R2API.ResourcesAPI.AddProvider(new AssetBundleResourcesProvider("@ArtificerSG", assetBundle));
